@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class Painter : MonoBehaviour
+{
+    /// <summary>
+    /// Shared across all Painter instances and never reset here, so the count accumulates over
+    /// every painter touching markers until the domain reloads.
+    /// </summary>
+    static int counter=0;
+    public GameObject Line;
+    public Material yellowLine;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if(GameManager.Instance.CurrentLevel==13)
+        {
+            if (other.CompareTag("paintcol"))
+            {
+                Debug.Log("PainterEnrty");
+                Line.GetComponent<Animator>().enabled = false;
+                Line.GetComponent<MeshRenderer>().enabled = true;
+
+                Line.GetComponent<MeshRenderer>().material = yellowLine;
+
+                counter++;
+                // Equality means completion fires once, exactly on the 24th marker; later hits
+                // push past 24 and never fire again.
+                if(counter==24)
+                {
+                    GameManager.Instance.TaskComplete();
+                }
+
+            }
+        }
+        
+
+    }
+}
