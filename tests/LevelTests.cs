@@ -6,24 +6,16 @@ public class LevelTests : SceneTest
     [Fact]
     public void TruckReachingTheFinishPointCompletesTheLevel()
     {
-        var manager = Make<GameManager>("GameManager");
-        manager.CurrentLevel = 1;
-        manager.LevelCompletePanel = new GameObject("LevelComplete");
-        manager.LevelCompletePanel.SetActive(false);
-        var truck = Make<BoxCollider>("Truck", "Truck").gameObject;
-        truck.AddComponent<CollisionDetection>().cam6 = truck.AddComponent<Camera>();
-        var car = truck.AddComponent<RCC_CarControllerV3>();
-        truck.AddComponent<Rigidbody>().drag = 1f;
-        var finish = Make<BoxCollider>("FinishPoint", "FinishPoint");
-        finish.isTrigger = true;
+        var s = LevelScene.Build(1);
+        var car = s.Truck.GetComponent<RCC_CarControllerV3>();
         Host.Run(0.1f);
 
-        Host.Touch(truck.GetComponent<Collider>(), finish);
+        Host.Touch(s.TruckCollider, s.FinishPoint);
 
         Assert.False(car.canControl || car.engineRunning);
-        Assert.Equal(0f, truck.GetComponent<Rigidbody>().drag);
-        Assert.True(finish.gameObject == null);
-        Assert.Equal("Complete", manager.GameStatus);
-        Assert.True(manager.LevelCompletePanel.activeSelf);
+        Assert.Equal(0f, s.Truck.GetComponent<Rigidbody>().drag);
+        Assert.True(s.FinishPoint.gameObject == null);
+        Assert.Equal("Complete", s.Manager.GameStatus);
+        Assert.True(s.Manager.LevelCompletePanel.activeSelf);
     }
 }

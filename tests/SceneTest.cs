@@ -15,10 +15,4 @@ public abstract class SceneTest
     /// <summary>Sets a serialized field as the scene would, private ones included.</summary>
     protected static void Set(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-
-    protected static T Make<T>(string name, string tag = "Untagged") where T : Component, new()
-    {
-        var o = new GameObject(name) { tag = tag };
-        return o.AddComponent<T>();
-    }
 }
