@@ -94,7 +94,7 @@ public class Excavator_Drill : MonoBehaviour
         if (col.gameObject.CompareTag(Tag))
         {
             Stone = null;
-            if (toggle)
+            if (DrillToggle.isOn)
             {
                 timer = 0;
                 CancelInvoke();
