@@ -32,7 +32,7 @@ public class LevelScene
         return o;
     }
 
-    static Collider Trigger(string tag)
+    public static Collider Trigger(string tag)
     {
         var c = Make(tag, true, tag).AddComponent<BoxCollider>();
         c.isTrigger = true;
@@ -84,7 +84,7 @@ public class LevelScene
         s.Sand.cubehurdle = d.cubehurdle;
         s.Sand.skyBOx = new Material("skybox");
         s.Players = Make("GSF_GameController").AddComponent<GSF_GameController>();
-        s.Players.Players = new[] { s.Truck }.Concat(Many("Player", 7, false).Skip(1)).ToArray();
+        s.Players.Players = new[] { s.Truck }.Concat(Enumerable.Range(1, 6).Select(i => Make("Player" + i, false))).ToArray();
         s.FinishPoint = Trigger("FinishPoint");
         s.LoadingZone = Trigger("Particle");
         s.Truck.SetActive(true);

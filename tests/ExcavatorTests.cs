@@ -89,18 +89,11 @@ public class ExcavatorTests : SceneTest
         Assert.Null(second.transform.parent);
         Assert.Equal("Stone", second.tag);
 
-        Host.Touch(handCollider, Trigger("Drop"));
+        Host.Touch(handCollider, LevelScene.Trigger("Drop"));
         Assert.Null(stone.transform.parent);
         Assert.Equal("StoneDone", stone.tag);
         Assert.Equal(5f, stone.transform.position.x, 3);
         Assert.Equal(100f, stone.GetComponent<Rigidbody>().mass);
-    }
-
-    static Collider Trigger(string tag)
-    {
-        var c = LevelScene.Make(tag, true, tag).AddComponent<BoxCollider>();
-        c.isTrigger = true;
-        return c;
     }
 
     static Excavator_Claw Claw(float hand, float claw)
