@@ -9,13 +9,14 @@ public class MudPatches : MonoBehaviour
 	public bool Complete;
 
 	/// <summary>
-	/// Static, so all patches share it and it survives scene reloads. Rolled and watered patches
-	/// count toward the same 190.
+	/// Static, so all patches share it; the level's patches set it back to 0 when they start.
+	/// Rolled and watered patches count toward the same 190.
 	/// </summary>
 	private static int counter;
 
 	private void Start()
 	{
+		counter = 0;
 	}
 
 	private void Update()
@@ -38,7 +39,7 @@ public class MudPatches : MonoBehaviour
 				Object.Destroy(cubeChild);
 			}
 			counter++;
-			if (counter >= 190)
+			if (counter == 190)
 			{
 				Complete = true;
 				completeLevell();
@@ -53,7 +54,7 @@ public class MudPatches : MonoBehaviour
 			cubePatch.GetComponent<MeshRenderer>().enabled = true;
 			cubePatch.GetComponent<BoxCollider>().enabled = false;
 			counter++;
-			if (counter >= 190)
+			if (counter == 190)
 			{
 				Complete = true;
 				completeLevell();

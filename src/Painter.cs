@@ -3,16 +3,16 @@ using UnityEngine;
 public class Painter : MonoBehaviour
 {
     /// <summary>
-    /// Shared across all Painter instances and never reset here, so the count accumulates over
-    /// every painter touching markers until the domain reloads.
+    /// Shared across all Painter instances; the level's painters set it back to 0 when they start.
     /// </summary>
     static int counter=0;
     public GameObject Line;
     public Material yellowLine;
+    bool painted;
     // Start is called before the first frame update
     void Start()
     {
-        
+        counter = 0;
     }
 
     // Update is called once per frame
@@ -25,8 +25,9 @@ public class Painter : MonoBehaviour
     {
         if(GameManager.Instance.CurrentLevel==13)
         {
-            if (other.CompareTag("paintcol"))
+            if (other.CompareTag("paintcol") && !painted)
             {
+                painted = true;
                 Debug.Log("PainterEnrty");
                 Line.GetComponent<Animator>().enabled = false;
                 Line.GetComponent<MeshRenderer>().enabled = true;

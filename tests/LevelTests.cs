@@ -191,10 +191,10 @@ public class LevelTests : SceneTest
         Assert.Equal("Complete", s.Manager.GameStatus);
     }
 
+    /// <summary>The level's mud patches, started as the scene starts them.</summary>
     static MudPatches[] Patches(int count)
     {
-        Set(typeof(MudPatches), "counter", 0);
-        return Enumerable.Range(0, count).Select(i =>
+        var patches = Enumerable.Range(0, count).Select(i =>
         {
             var o = new GameObject("patch" + i);
             o.AddComponent<MeshRenderer>().enabled = false;
@@ -205,6 +205,8 @@ public class LevelTests : SceneTest
             p.cubeChild.transform.parent = o.transform;
             return p;
         }).ToArray();
+        Host.Step(0.02f);
+        return patches;
     }
 
     [Fact]
@@ -232,16 +234,24 @@ public class LevelTests : SceneTest
     [Fact]
     public void RollerRollsTheMudPatchesItEnters()
     {
-        var s = Started(10);
-        var roller = LevelScene.Make("Roller", true, "Roller").AddComponent<BoxCollider>();
-        foreach (var p in Patches(190))
+        // The level played a second time counts afresh; a patch past the 190th completes nothing more.
+        for (int play = 0; play < 2; play++)
         {
-            Assert.Equal("Playing", s.Manager.GameStatus);
-            Host.Touch(roller, p.GetComponent<Collider>());
-            Assert.True(p.GetComponent<MeshRenderer>().enabled && p.cubeChild == null);
-            Assert.False(p.GetComponent<BoxCollider>().enabled);
+            var s = Started(10);
+            var roller = LevelScene.Make("Roller", true, "Roller").AddComponent<BoxCollider>();
+            var patches = Patches(191);
+            foreach (var p in patches.Take(190))
+            {
+                Assert.Equal("Playing", s.Manager.GameStatus);
+                Host.Touch(roller, p.GetComponent<Collider>());
+                Assert.True(p.GetComponent<MeshRenderer>().enabled && p.cubeChild == null);
+                Assert.False(p.GetComponent<BoxCollider>().enabled);
+            }
+            Assert.Equal("Complete", s.Manager.GameStatus);
+            s.Manager.LevelCompletePanel.SetActive(false);
+            Host.Touch(roller, patches[190].GetComponent<Collider>());
+            Assert.False(s.Manager.LevelCompletePanel.activeSelf);
         }
-        Assert.Equal("Complete", s.Manager.GameStatus);
     }
 
     [Fact]
@@ -264,26 +274,37 @@ public class LevelTests : SceneTest
     [Fact]
     public void PainterMarksTheLinesAndTheTwentyFourthCompletes()
     {
-        var s = Started(13);
-        Set(typeof(Painter), "counter", 0);
-        var painter = LevelScene.Make("Painter", true, "paintcol").AddComponent<BoxCollider>();
-        var yellow = new Material("yellow");
-        for (int i = 0; i < 24; i++)
+        // The level played a second time counts afresh, and a marker entered twice counts once.
+        for (int play = 0; play < 2; play++)
         {
-            Assert.Equal("Playing", s.Manager.GameStatus);
-            var line = LevelScene.Make("line" + i);
-            line.AddComponent<MeshRenderer>().enabled = false;
-            line.AddComponent<Animator>();
-            line.AddComponent<BoxCollider>().isTrigger = true;
-            var p = line.AddComponent<Painter>();
-            p.Line = line;
-            p.yellowLine = yellow;
-            Host.Touch(painter, line.GetComponent<Collider>());
-            Assert.False(line.GetComponent<Animator>().enabled);
-            Assert.True(line.GetComponent<MeshRenderer>().enabled);
-            Assert.Same(yellow, line.GetComponent<MeshRenderer>().material);
+            var s = Started(13);
+            var painter = LevelScene.Make("Painter", true, "paintcol").AddComponent<BoxCollider>();
+            var yellow = new Material("yellow");
+            var lines = Enumerable.Range(0, 24).Select(i =>
+            {
+                var line = LevelScene.Make("line" + i);
+                line.AddComponent<MeshRenderer>().enabled = false;
+                line.AddComponent<Animator>();
+                line.AddComponent<BoxCollider>().isTrigger = true;
+                var p = line.AddComponent<Painter>();
+                p.Line = line;
+                p.yellowLine = yellow;
+                return line;
+            }).ToArray();
+            Host.Step(0.02f);
+            foreach (var line in lines)
+            {
+                Assert.Equal("Playing", s.Manager.GameStatus);
+                var marker = line.GetComponent<Collider>();
+                Host.Touch(painter, marker);
+                Host.Untouch(painter, marker);
+                Host.Touch(painter, marker);
+                Assert.False(line.GetComponent<Animator>().enabled);
+                Assert.True(line.GetComponent<MeshRenderer>().enabled);
+                Assert.Same(yellow, line.GetComponent<MeshRenderer>().material);
+            }
+            Assert.Equal("Complete", s.Manager.GameStatus);
         }
-        Assert.Equal("Complete", s.Manager.GameStatus);
     }
 
     [Fact]

@@ -12,14 +12,7 @@ public abstract class SceneTest
         Host.Reset();
     }
 
-    /// <summary>
-    /// Sets a serialized field as the scene would, private ones included; given a type, sets its static
-    /// field as a fresh start of the game would find it.
-    /// </summary>
-    protected static void Set(object target, string field, object value)
-    {
-        var type = target as System.Type ?? target.GetType();
-        type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-            .SetValue(target is System.Type ? null : target, value);
-    }
+    /// <summary>Sets a serialized field as the scene would, private ones included.</summary>
+    protected static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 }
