@@ -109,5 +109,8 @@ public class Excavator_Cutter : MonoBehaviour
 	{
         Cutter_Animator.enabled = false;
         cutterSound.enabled = false;
+        timer = 0;
+        CancelInvoke();
+        Particle.SetActive(false);
     }
 }

@@ -48,12 +48,20 @@ public class Excavator_Drill : MonoBehaviour
     {
         Drill_Animator.enabled = true;
         DrillSound.enabled = true;
+        if (Stone != null && !cancle)
+        {
+            InvokeRepeating("CalculateTimer", 0, 1);
+            Particle.SetActive(true);
+        }
     }
 
     public void DeactivateDrill()
     {
         Drill_Animator.enabled = false;
         DrillSound.enabled = false;
+        timer = 0;
+        CancelInvoke();
+        Particle.SetActive(false);
     }
 
     void OnTriggerEnter(Collider col)

@@ -60,47 +60,40 @@ public class MachineController : MonoBehaviour
                 // Values from -0.5 to 0.5 do nothing; only a firm push past half moves the part.
                 if (inputs[index] > 0.5f)
                 {
-                    // The move is blocked only by the position before the step, so one frame can
-                    // carry the part up to speed*deltaTime past a limit.
-                    if (part[index].attributes[index2].parts.transform.localPosition.x >= negativeLimit)
-                        if (part[index].attributes[index2].parts.transform.localPosition.x <= positiveLimit)
-                            part[index].attributes[index2].parts.transform.Translate(Vector3.right * speed * Time.deltaTime);
+                    // Each direction is blocked only by its own limit and the position before the
+                    // step, so one frame can carry the part up to speed*deltaTime past a limit and
+                    // the other direction still brings it back.
+                    if (part[index].attributes[index2].parts.transform.localPosition.x <= positiveLimit)
+                        part[index].attributes[index2].parts.transform.Translate(Vector3.right * speed * Time.deltaTime);
                 }
                 if (inputs[index] < -0.5f)
                 {
-                    // The negative direction checks against limits moved by +4, so its allowed
-                    // range is not the one the positive direction uses.
-                    if (part[index].attributes[index2].parts.transform.localPosition.x >= negativeLimit+4)
-                        if (part[index].attributes[index2].parts.transform.localPosition.x <= positiveLimit+4)
-                            part[index].attributes[index2].parts.transform.Translate(Vector3.left * speed * Time.deltaTime);
+                    if (part[index].attributes[index2].parts.transform.localPosition.x >= negativeLimit)
+                        part[index].attributes[index2].parts.transform.Translate(Vector3.left * speed * Time.deltaTime);
                 }
                 break;
             case PartMovementType.Y:
                 if (inputs[index] > 0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.y >= negativeLimit)
-                        if (part[index].attributes[index2].parts.transform.localPosition.y <= positiveLimit)
-                            part[index].attributes[index2].parts.transform.Translate(Vector3.up * speed * Time.deltaTime);
+                    if (part[index].attributes[index2].parts.transform.localPosition.y <= positiveLimit)
+                        part[index].attributes[index2].parts.transform.Translate(Vector3.up * speed * Time.deltaTime);
                 }
                 if (inputs[index] < -0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.y >= negativeLimit+4)
-                        if (part[index].attributes[index2].parts.transform.localPosition.y <= positiveLimit+4)
-                            part[index].attributes[index2].parts.transform.Translate(Vector3.down * speed * Time.deltaTime);
+                    if (part[index].attributes[index2].parts.transform.localPosition.y >= negativeLimit)
+                        part[index].attributes[index2].parts.transform.Translate(Vector3.down * speed * Time.deltaTime);
                 }
                 break;
             case PartMovementType.Z:
                 if (inputs[index] > 0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.z >= negativeLimit)
-                        if (part[index].attributes[index2].parts.transform.localPosition.z <= positiveLimit)
-                            part[index].attributes[index2].parts.transform.Translate(Vector3.forward * speed * Time.deltaTime);
+                    if (part[index].attributes[index2].parts.transform.localPosition.z <= positiveLimit)
+                        part[index].attributes[index2].parts.transform.Translate(Vector3.forward * speed * Time.deltaTime);
                 }
                 if (inputs[index] < -0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.z >= negativeLimit+4)
-                        if (part[index].attributes[index2].parts.transform.localPosition.z <= positiveLimit+4)
-                            part[index].attributes[index2].parts.transform.Translate(Vector3.back * speed * Time.deltaTime);
+                    if (part[index].attributes[index2].parts.transform.localPosition.z >= negativeLimit)
+                        part[index].attributes[index2].parts.transform.Translate(Vector3.back * speed * Time.deltaTime);
                 }
                 break;
             case PartMovementType.RotateX:

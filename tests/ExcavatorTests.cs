@@ -261,12 +261,18 @@ public class ExcavatorTests : SceneTest
     }
 
     [Fact]
-    public void StoneLeavingEarlyStopsTheCount()
+    public void LeavingEarlyOrSwitchingOffStopsTheCount()
     {
         var manager = Manager();
         var drill = Drill();
         var cutter = Cutter(1);
         var stone = Stone();
+        void NothingCut()
+        {
+            Assert.False(drill.Particle.activeSelf || cutter.Particle.activeSelf);
+            Assert.False(drill.roadPatches[0].activeSelf || cutter.roadPatches[0].activeSelf);
+            Assert.Equal("Playing", manager.GameStatus);
+        }
         foreach (Collider tool in new Collider[] { drill.DrillCollider, cutter.CutterCollider })
         {
             Host.Touch(tool, stone);
@@ -277,9 +283,24 @@ public class ExcavatorTests : SceneTest
             Host.Untouch(tool, stone);
             Host.Run(3f);
         }
-        Assert.False(drill.Particle.activeSelf || cutter.Particle.activeSelf);
-        Assert.False(drill.roadPatches[0].activeSelf || cutter.roadPatches[0].activeSelf);
-        Assert.Equal("Playing", manager.GameStatus);
+        NothingCut();
+
+        Host.Touch(drill.DrillCollider, stone);
+        Host.Touch(cutter.CutterCollider, stone);
+        Host.Run(1.5f);
+        drill.DrillToggle.isOn = cutter.CutterToggle.isOn = false;
+        drill.ToggleControls();
+        cutter.ToggleControls();
+        Host.Run(3f);
+        NothingCut();
+
+        drill.DrillToggle.isOn = cutter.CutterToggle.isOn = true;
+        drill.ToggleControls();
+        cutter.ToggleControls();
+        // The cutter's collider is a trigger again, so the engine reports the stone in it anew.
+        Host.Touch(cutter.CutterCollider, stone);
+        Host.Run(2.1f);
+        Assert.True(drill.roadPatches[0].activeSelf && cutter.roadPatches[0].activeSelf);
     }
 
     [Fact]
@@ -343,5 +364,20 @@ public class ExcavatorTests : SceneTest
         Assert.InRange(m.part[0].attributes[0].parts.transform.localPosition.z, 2f, 2.021f);
         Assert.InRange(m.part[1].attributes[0].parts.transform.localEulerAngles.x, 59.9f, 60.01f);
         Assert.InRange(m.part[2].attributes[0].parts.transform.localEulerAngles.x, 74.9f, 75.1f);
+    }
+
+    [Fact]
+    public void NegativeMovesStopAtTheLowerLimitAndComeBack()
+    {
+        var m = Machine(new[] { PartMovementType.X, PartMovementType.Y, PartMovementType.Z });
+        CrossPlatformInputManager.SetAxis("0", -1f);
+        Host.Run(1.5f);
+        // Each part moves along its own axis only, so the sum of its coordinates is its place on it.
+        float Along(PartAttributes a) => a.parts.transform.localPosition.x + a.parts.transform.localPosition.y + a.parts.transform.localPosition.z;
+        Assert.All(m.part[0].attributes, a => Assert.InRange(Along(a), -1.021f, -1f));
+
+        CrossPlatformInputManager.SetAxis("0", 1f);
+        Host.Run(0.5f);
+        Assert.All(m.part[0].attributes, a => Assert.InRange(Along(a), -0.53f, -0.49f));
     }
 }
