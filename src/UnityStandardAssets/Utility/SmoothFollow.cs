@@ -29,18 +29,18 @@ namespace UnityStandardAssets.Utility
 			{
 				return;
 			}
-			float num = target.eulerAngles.y;
-			float b = target.position.y + height;
-			float num2 = base.transform.eulerAngles.y;
-			float y = base.transform.position.y;
+			float wantedRotationAngle = target.eulerAngles.y;
+			float wantedHeight = target.position.y + height;
+			float currentRotationAngle = base.transform.eulerAngles.y;
+			float currentHeight = base.transform.position.y;
 			// Damping times deltaTime is the fraction of the gap closed each frame. At damping 2
 			// and 60 fps, each frame closes about 3% of the remaining yaw.
-			num2 = Mathf.LerpAngle(num2, num, rotationDamping * Time.deltaTime);
-			y = Mathf.Lerp(y, b, heightDamping * Time.deltaTime);
-			Quaternion rotation = Quaternion.Euler(0f, num2, 0f);
+			currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+			currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+			Quaternion rotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
 			base.transform.position = target.position;
 			base.transform.position -= rotation * Vector3.forward * distance;
-			base.transform.position = new Vector3(base.transform.position.x, y, base.transform.position.z);
+			base.transform.position = new Vector3(base.transform.position.x, currentHeight, base.transform.position.z);
 			base.transform.LookAt(target);
 		}
 	}
