@@ -37,8 +37,7 @@ namespace UnityStandardAssets.Utility
 		/// </summary>
 		private void Awake()
 		{
-			Entry[] entries = this.entries.entries;
-			foreach (Entry entry in entries)
+			foreach (Entry entry in entries.entries)
 			{
 				switch (entry.action)
 				{
