@@ -18,7 +18,7 @@ public class UIHandling : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(Func());
+        StartCoroutine(ShowLevelTask());
     }
 
     // Update is called once per frame
@@ -27,7 +27,7 @@ public class UIHandling : MonoBehaviour
         
     }
 
-    IEnumerator Func()
+    IEnumerator ShowLevelTask()
     {
         yield return new WaitForSeconds(1f);
 
