@@ -52,7 +52,7 @@ public class MachineController : MonoBehaviour
     
     }
 
-    void InputControl(float[] inputs, PartMovementType movement, float speed, float positiveLimit, float negativeLimit, bool limitlessRotation, float limitlessRotationSpeed, int index ,int index2) 
+    void InputControl(float[] inputs, PartMovementType movement, float speed, float positiveLimit, float negativeLimit, bool limitlessRotation, float limitlessRotationSpeed, int index ,int attributeIndex) 
     {
         switch (movement)
         {
@@ -63,37 +63,37 @@ public class MachineController : MonoBehaviour
                     // Each direction is blocked only by its own limit and the position before the
                     // step, so one frame can carry the part up to speed*deltaTime past a limit and
                     // the other direction still brings it back.
-                    if (part[index].attributes[index2].parts.transform.localPosition.x <= positiveLimit)
-                        part[index].attributes[index2].parts.transform.Translate(Vector3.right * speed * Time.deltaTime);
+                    if (part[index].attributes[attributeIndex].parts.transform.localPosition.x <= positiveLimit)
+                        part[index].attributes[attributeIndex].parts.transform.Translate(Vector3.right * speed * Time.deltaTime);
                 }
                 if (inputs[index] < -0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.x >= negativeLimit)
-                        part[index].attributes[index2].parts.transform.Translate(Vector3.left * speed * Time.deltaTime);
+                    if (part[index].attributes[attributeIndex].parts.transform.localPosition.x >= negativeLimit)
+                        part[index].attributes[attributeIndex].parts.transform.Translate(Vector3.left * speed * Time.deltaTime);
                 }
                 break;
             case PartMovementType.Y:
                 if (inputs[index] > 0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.y <= positiveLimit)
-                        part[index].attributes[index2].parts.transform.Translate(Vector3.up * speed * Time.deltaTime);
+                    if (part[index].attributes[attributeIndex].parts.transform.localPosition.y <= positiveLimit)
+                        part[index].attributes[attributeIndex].parts.transform.Translate(Vector3.up * speed * Time.deltaTime);
                 }
                 if (inputs[index] < -0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.y >= negativeLimit)
-                        part[index].attributes[index2].parts.transform.Translate(Vector3.down * speed * Time.deltaTime);
+                    if (part[index].attributes[attributeIndex].parts.transform.localPosition.y >= negativeLimit)
+                        part[index].attributes[attributeIndex].parts.transform.Translate(Vector3.down * speed * Time.deltaTime);
                 }
                 break;
             case PartMovementType.Z:
                 if (inputs[index] > 0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.z <= positiveLimit)
-                        part[index].attributes[index2].parts.transform.Translate(Vector3.forward * speed * Time.deltaTime);
+                    if (part[index].attributes[attributeIndex].parts.transform.localPosition.z <= positiveLimit)
+                        part[index].attributes[attributeIndex].parts.transform.Translate(Vector3.forward * speed * Time.deltaTime);
                 }
                 if (inputs[index] < -0.5f)
                 {
-                    if (part[index].attributes[index2].parts.transform.localPosition.z >= negativeLimit)
-                        part[index].attributes[index2].parts.transform.Translate(Vector3.back * speed * Time.deltaTime);
+                    if (part[index].attributes[attributeIndex].parts.transform.localPosition.z >= negativeLimit)
+                        part[index].attributes[attributeIndex].parts.transform.Translate(Vector3.back * speed * Time.deltaTime);
                 }
                 break;
             case PartMovementType.RotateX:
@@ -102,48 +102,48 @@ public class MachineController : MonoBehaviour
                     // limitlessRotation turns at a steady rate with no bounds; otherwise the part
                     // eases toward the limit angle.
                     if (limitlessRotation)
-                        part[index].attributes[index2].parts.transform.Rotate(Vector3.right * limitlessRotationSpeed * Time.deltaTime);
+                        part[index].attributes[attributeIndex].parts.transform.Rotate(Vector3.right * limitlessRotationSpeed * Time.deltaTime);
                     else if (!limitlessRotation)
-                        part[index].attributes[index2].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[index2].parts.transform.localRotation, Quaternion.Euler(positiveLimit, 0, 0), 1f * Time.deltaTime * speed);
+                        part[index].attributes[attributeIndex].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[attributeIndex].parts.transform.localRotation, Quaternion.Euler(positiveLimit, 0, 0), 1f * Time.deltaTime * speed);
                 }
                 if (inputs[index] < -0.5f)
                 {
                     if (limitlessRotation)
-                        part[index].attributes[index2].parts.transform.Rotate(Vector3.right * -limitlessRotationSpeed * Time.deltaTime);
+                        part[index].attributes[attributeIndex].parts.transform.Rotate(Vector3.right * -limitlessRotationSpeed * Time.deltaTime);
                     else if (!limitlessRotation)
-                        part[index].attributes[index2].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[index2].parts.transform.localRotation, Quaternion.Euler(negativeLimit, 0, 0), 1f * Time.deltaTime * speed);
+                        part[index].attributes[attributeIndex].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[attributeIndex].parts.transform.localRotation, Quaternion.Euler(negativeLimit, 0, 0), 1f * Time.deltaTime * speed);
                 }
                 break;
             case PartMovementType.RotateY:
                 if (inputs[index] > 0.5f)
                 {
                     if (limitlessRotation)
-                        part[index].attributes[index2].parts.transform.Rotate(Vector3.up * limitlessRotationSpeed * Time.deltaTime);
+                        part[index].attributes[attributeIndex].parts.transform.Rotate(Vector3.up * limitlessRotationSpeed * Time.deltaTime);
                     else if (!limitlessRotation)
-                        part[index].attributes[index2].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[index2].parts.transform.localRotation, Quaternion.Euler(0, positiveLimit, 0), 1f * Time.deltaTime * speed);
+                        part[index].attributes[attributeIndex].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[attributeIndex].parts.transform.localRotation, Quaternion.Euler(0, positiveLimit, 0), 1f * Time.deltaTime * speed);
                 }
                 if (inputs[index] < -0.5f)
                 {
                     if (limitlessRotation)
-                        part[index].attributes[index2].parts.transform.Rotate(Vector3.up * -limitlessRotationSpeed * Time.deltaTime);
+                        part[index].attributes[attributeIndex].parts.transform.Rotate(Vector3.up * -limitlessRotationSpeed * Time.deltaTime);
                     else if (!limitlessRotation)
-                        part[index].attributes[index2].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[index2].parts.transform.localRotation, Quaternion.Euler(0, negativeLimit, 0), 1f * Time.deltaTime * speed);
+                        part[index].attributes[attributeIndex].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[attributeIndex].parts.transform.localRotation, Quaternion.Euler(0, negativeLimit, 0), 1f * Time.deltaTime * speed);
                 }
                 break;
             case PartMovementType.RotateZ:
                 if (inputs[index] > 0.5f)
                 {
                     if (limitlessRotation)
-                        part[index].attributes[index2].parts.transform.Rotate(Vector3.forward * limitlessRotationSpeed * Time.deltaTime);
+                        part[index].attributes[attributeIndex].parts.transform.Rotate(Vector3.forward * limitlessRotationSpeed * Time.deltaTime);
                     else if (!limitlessRotation)
-                        part[index].attributes[index2].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[index2].parts.transform.localRotation, Quaternion.Euler(0, 0, positiveLimit), 1f * Time.deltaTime * speed);
+                        part[index].attributes[attributeIndex].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[attributeIndex].parts.transform.localRotation, Quaternion.Euler(0, 0, positiveLimit), 1f * Time.deltaTime * speed);
                 }
                 if (inputs[index] < -0.5f)
                 {
                     if (limitlessRotation)
-                        part[index].attributes[index2].parts.transform.Rotate(Vector3.forward * -limitlessRotationSpeed * Time.deltaTime);
+                        part[index].attributes[attributeIndex].parts.transform.Rotate(Vector3.forward * -limitlessRotationSpeed * Time.deltaTime);
                     else if (!limitlessRotation)
-                        part[index].attributes[index2].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[index2].parts.transform.localRotation, Quaternion.Euler(0, 0, negativeLimit), 1f * Time.deltaTime * speed);
+                        part[index].attributes[attributeIndex].parts.transform.localRotation = Quaternion.Slerp(part[index].attributes[attributeIndex].parts.transform.localRotation, Quaternion.Euler(0, 0, negativeLimit), 1f * Time.deltaTime * speed);
                 }
                 break;
         }
